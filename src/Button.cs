@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class Button : MonoBehaviour {
+    public Transform effectToPlay;
+    public Vector3 effectPos;
+    public float effectAngle;
+
+    void OnMouseDown()
+    {    
+        // The effect spawns 0.4 seconds later at effectPos, tilted about x by effectAngle.
+        StartCoroutine(PlayEffect());
+    }
+
+    IEnumerator PlayEffect()
+    {
+        yield return new WaitForSeconds(0.4f);
+        Transform effect = Instantiate(effectToPlay, effectPos, Quaternion.Euler(effectAngle, 0, 0)) as Transform;
+
+    }
+}
