@@ -7,7 +7,7 @@ public class Loader : MonoBehaviour {
 
     void Awake()
     {
-        // Only Korean and English fill the tips; for other languages all five entries stay null.
+        // Korean fills the tips in Korean; every other language gets the English ones.
         help_ment = new string[5];
         if (Application.systemLanguage == SystemLanguage.Korean)
         {
@@ -16,7 +16,7 @@ public class Loader : MonoBehaviour {
             help_ment[2] = "업그레이드를 잊지 마세요.";
             help_ment[3] = "웨이브 5, 10, 20 을 클리어하면 새로운 스킬을 배울 수 있습니다. ";
             help_ment[4] = "스킬은 자동으로 사용됩니다.";
-        } else if (Application.systemLanguage == SystemLanguage.English)
+        } else
         {
             help_ment[0] = "Please remain review. Any review will be apreciated";
             help_ment[1] = "Energy shield of star ship will be regenerated automatically.";

@@ -49,8 +49,7 @@ public class Settings : MonoBehaviour {
 	
 	public static float GetFighterDamage()
 	{
-		// Uses turretLevel, so fighter damage follows turret upgrades, not fighter upgrades.
-		return (10f + ((turretLevel - 1) * 5)) / 2;
+		return (10f + ((fighterLevel - 1) * 5)) / 2;
 	}
 	
 	public static float GetFighterSpeed()
