@@ -211,25 +211,31 @@ public class GameTests
         Assert.Equal("0", Text("SkillTimer"));
     }
 
+    // Damage to a near and a far asteroid in line ahead of the turret, from a wave's first 2 s.
+    static float[] ShotsThroughTwo(System.Action<Turret> mode)
+    {
+        Turret turret = Get<Turret>("turret_1");
+        turret.StartWave();
+        mode(turret);
+        Asteroid near = Target(new Vector3(-0.5f, 1f, 10f), 1000f), far = Target(new Vector3(-0.5f, 1f, 20f), 1000f);
+        Engine.Run(2f);
+        turret.WaveDone();
+        Engine.Run(1.5f);
+        UnityEngine.Object.Destroy(near.gameObject);
+        UnityEngine.Object.Destroy(far.gameObject);
+        return new[] { 1000f - near.hp, 1000f - far.hp };
+    }
+
     [Fact]
-    public void PiercingHitsEachAsteroidOnceAndSpreadSplitsInFour()
+    public void PiercingShotsHitEachAsteroidOnceAndSpreadShotsSplitInFour()
     {
         OpenGame();
-        Asteroid near = Target(new Vector3(-0.5f, 1f, 10f), 100f), far = Target(new Vector3(-0.5f, 1f, 20f), 100f);
-        Bullet laser = Spawn("Prefab/Laser", new Vector3(0f, 1f, 0f)).GetComponent<Bullet>();
-        laser.power = 4f;
-        laser.piercingMode = true;
-        laser.Play();
-        Engine.Run(1f);
-        Assert.Equal(96f, near.hp);
-        Assert.Equal(96f, far.hp);
-        laser = Spawn("Prefab/Laser", new Vector3(0f, 1f, 0f)).GetComponent<Bullet>();
-        laser.power = 4f;
-        laser.spreadMode = true;
-        laser.Play();
-        Engine.Run(1f);
-        Assert.Equal(88f, near.hp);
-        Assert.Equal(96f, far.hp);
+        float[] piercing = ShotsThroughTwo(t => t.StartPiercingMode());
+        Assert.InRange(piercing[0], 45f, 55f);
+        Assert.Equal(piercing[0], piercing[1]);
+        float[] spread = ShotsThroughTwo(t => t.StartSpreadMode());
+        Assert.InRange(spread[0], 90f, 110f);
+        Assert.Equal(0f, spread[1]);
     }
 
     [Fact]
