@@ -12,13 +12,16 @@ public class GameTests
     public GameTests()
     {
         Engine.Reset();
-        typeof(Settings).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Unload();
         Settings.turretLevel = Settings.fighterLevel = Settings.waveLevel = 1;
         Settings.tachyStone = 0;
         Application.systemLanguage = SystemLanguage.English;
         UnityEngine.Random.seed = 1;
         Scenes.Setup();
     }
+
+    // Lets Settings.Load read the saved progress again, as at the program's start.
+    static void Unload() { typeof(Settings).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false); }
 
     static void OpenGame()
     {
@@ -353,11 +356,11 @@ public class GameTests
         PlayerPrefs.SetInt("TURRET LEVEL", 4);
         Settings.Load();
         Assert.Equal(1, Settings.turretLevel);
-        typeof(Settings).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Unload();
         Settings.Load();
         Assert.Equal(new[] { 6, 4, 30 }, new[] { Settings.waveLevel, Settings.turretLevel, Settings.tachyStone });
         Settings.ResetData();
-        typeof(Settings).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Unload();
         Settings.Load();
         Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { Settings.waveLevel, Settings.turretLevel, Settings.fighterLevel, Settings.tachyStone });
     }
