@@ -88,12 +88,13 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in Engine.scene.SelectMany(o => o.components.OfType<Rigidbody>()).ToArray()) body.Step();
             SphereCollider[] colliders = Colliders();
+            bool[] hasBody = colliders.Select(c => (bool)c.rigidbody).ToArray();
             var now = new HashSet<Tuple<SphereCollider, SphereCollider>>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     SphereCollider a = colliders[i], b = colliders[j];
-                    if (a.gameObject != b.gameObject && (a.rigidbody || b.rigidbody)
+                    if (a.gameObject != b.gameObject && (hasBody[i] || hasBody[j])
                         && (a.transform.position - b.transform.position).magnitude < a.radius + b.radius)
                         now.Add(Tuple.Create(a, b));
                 }
