@@ -59,14 +59,20 @@ public class Asteroid : MonoBehaviour{
         StartCoroutine("StartSlow");
     }
 
+    bool slowed;
+
     IEnumerator StartSlow()
     {
+        // A hit while slowed would save the zero velocity, so it is left out.
+        if (slowed) yield break;
+        slowed = true;
         Vector3 vel = rigidbody.velocity;
 
         rigidbody.velocity = Vector3.zero;
         yield return new WaitForSeconds(3f);
 
         rigidbody.velocity = vel;
+        slowed = false;
     }
 
     private void FixedUpdate()
@@ -97,13 +103,12 @@ public class Asteroid : MonoBehaviour{
         explo.transform.position = this.transform.position;
 
         explo.transform.GetComponent<ParticleSystem>().Play();
-        // Only the renderer is hidden so the coroutine keeps running. The explosion is destroyed
-        // before the asteroid, because destroying the asteroid stops this coroutine.
+        // The explosion's removal is set now, because destroying the asteroid stops this
+        // coroutine. Only the renderer is hidden so the coroutine keeps running.
+        Destroy(explo, 5f);
         transform.renderer.enabled = false;
 
         yield return new WaitForSeconds(5f);
-
-        Destroy(explo);
 
         Destroy(gameObject);
     }

@@ -43,11 +43,8 @@ public class Bullet : MonoBehaviour {
 
             if(hp <= 0)
             {
-                GameObject pre = Resources.Load("Prefab/Detonator-Insanity") as GameObject;
-                GameObject insDet = (GameObject)Instantiate(pre, col.transform.position, Quaternion.identity);
+                // Asteroid.OnDestroy spawns the detonation and adds the resource.
                 Destroy(col.gameObject);
-                Destroy(insDet, 3.5f);
-                GameObject.Find("SpaceShip").transform.GetComponent<SpaceShip>().IncResource(1);
             }
             else
             {

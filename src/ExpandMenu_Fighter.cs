@@ -54,28 +54,30 @@ public class ExpandMenu_Fighter : MonoBehaviour
 
         float y_val = 0.55244f;
         iTween.MoveTo(stat,
-            iTween.Hash("y", y_val, "easytype", "easeInOutSine", "time", 0.5f));
+            iTween.Hash("y", y_val, "easetype", "easeInOutSine", "time", 0.5f));
         StartCoroutine("ShowStatVal");
 
         float y_val2 = -2.1108f;
         iTween.MoveTo(cost,
-            iTween.Hash("y", y_val2, "easytype", "easeInOutSine", "time", 0.5f, "delay", 0.6f));
+            iTween.Hash("y", y_val2, "easetype", "easeInOutSine", "time", 0.5f, "delay", 0.6f));
         StartCoroutine("ShowCostVal");
     }
 
     public void OnUnselect()
     {
+        // Calls off a select still waiting on its delay and text still to be filled.
+        StopAllCoroutines();
         menuState = 2;
 
         float y_val = -6.150446f;
         iTween.MoveTo(stat,
-            iTween.Hash("y", y_val, "easytype", "easeInOutSine", "time", 0.5f));
+            iTween.Hash("y", y_val, "easetype", "easeInOutSine", "time", 0.5f));
         // Clears at once instead of waiting for the slide down to finish.
         stat.GetComponent<StatScript>().ClearTxt();
 
         float y_val2 = -4.879937f;
         iTween.MoveTo(cost,
-            iTween.Hash("y", y_val2, "easytype", "easeInOutSine", "time", 0.5f, "delay", 0.6f));
+            iTween.Hash("y", y_val2, "easetype", "easeInOutSine", "time", 0.5f, "delay", 0.6f));
         cost.GetComponent<UpgradeButton>().ClearTxt();
     }
 

@@ -143,12 +143,17 @@ public class ItemManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Stops both loops and shows the empty icon; the next cycle waits the full 30 seconds.
+	/// Stops both loops and the running item and shows the empty icon; the next cycle waits the full
+	/// 30 seconds.
 	/// </summary>
 	public void Reset()
 	{
 		StopCoroutine("StartWaitTimer");
 		StopCoroutine("ItemTimer");
+		// ItemTimer no longer runs to stop the item, so its mode is stopped here.
+		turret.GetComponent<Turret>().StopRateX2();
+		turret.GetComponent<Turret>().StopPiercingMode();
+		turret.GetComponent<Turret>().StopSpreadMode();
 		
 		skill.renderer.material.mainTexture = items[0];
 		skill.FindChild("SkillTimer").gameObject.GetComponent<TextMesh>().text = "0";

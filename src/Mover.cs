@@ -36,13 +36,14 @@ public class Mover : MonoBehaviour {
 		GameObject explo = Instantiate(prefab) as GameObject;
 		explo.transform.position = transform.position;
         explo.transform.GetComponent<ParticleSystem>().Play();
+		// Set now, because Update may destroy this object, and with it this coroutine, first.
+		Destroy(explo, 5.0f);
 		// Hidden rather than destroyed so the explosion can play for 5 seconds before both objects
 		// are removed.
 		transform.renderer.enabled = false;
 
         yield return new WaitForSeconds(5.0f);
 
-		Destroy(explo);
 		Destroy(gameObject);
 	}
 	

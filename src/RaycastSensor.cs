@@ -36,7 +36,8 @@ public class RaycastSensor : MonoBehaviour {
 				
 				Vector3 pos = new Vector3(transform.position.x + 0.3f, transform.position.y + 1.2f, transform.position.z);
 				
-				if (Physics.Raycast(pos, transform.TransformDirection(Vector3.forward), out hit, 2000, -1))
+				// During the countdown a hit on anything but Start cancels it, like no hit.
+				if (Physics.Raycast(pos, transform.TransformDirection(Vector3.forward), out hit, 2000, -1) && (!beginStart || hit.transform.tag == "Start"))
 				{	
 					if(hit.transform.tag != "Untagged")
 					{

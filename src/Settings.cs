@@ -107,5 +107,8 @@ public class Settings : MonoBehaviour {
 		PlayerPrefs.SetInt("SHIP LEVEL", 0);
 		PlayerPrefs.SetInt("SPACESHIP_SHIELD", 50);
 		PlayerPrefs.Save();
+		// Reads the reset values back, so later saves do not write the old ones.
+		loaded = false;
+		Load();
 	}
 }

@@ -139,7 +139,7 @@ public class SpawnAsteroid : MonoBehaviour {
 		float wave = 4;
 		float sizeRandomRange = 0.08f;
 		
-		if(Settings.waveLevel < 100)
+		if(Settings.waveLevel < 70)
 		{
 			// size calc
 			mass = Random.Range(-0.01f, sizeRandomRange / (8 - Settings.waveLevel / 10f));

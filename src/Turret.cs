@@ -71,11 +71,7 @@ public class Turret : MonoBehaviour {
 		Settings.SaveWaevLevel();
 		PlayerPrefs.Save();
 
-		// Reset stops the item timer, so the running item is switched off here.
 		itemManager.GetComponent<ItemManager>().Reset();
-		StopRateX2();
-		StopPiercingMode();
-		StopSpreadMode();
 
 		// Start comes back so that the next wave can be started.
 		start.position = startPos;

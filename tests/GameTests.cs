@@ -107,13 +107,17 @@ public class GameTests
         OpenGame();
         Transform turret = GameObject.Find("turret_1").transform;
         RaycastSensor sensor = Get<RaycastSensor>("turret_1");
-        turret.LookAt(GameObject.Find("Start").transform);
-        Engine.Run(0.3f);
-        Assert.Same(sensor.indicator[1], Get<GUITexture>("Indicator").texture);
-        turret.localEulerAngles = new Vector3(0f, 200f, 0f);
-        Engine.Run(2f);
-        Assert.Same(sensor.indicator[0], Get<GUITexture>("Indicator").texture);
-        Assert.True(Get<Turret>("turret_1").isWaveDone);
+        // Away onto PartnerArea, then onto nothing.
+        foreach (float yaw in new[] { 270f, 200f })
+        {
+            turret.LookAt(GameObject.Find("Start").transform);
+            Engine.Run(0.3f);
+            Assert.Same(sensor.indicator[1], Get<GUITexture>("Indicator").texture);
+            turret.localEulerAngles = new Vector3(0f, yaw, 0f);
+            Engine.Run(2f);
+            Assert.Same(sensor.indicator[0], Get<GUITexture>("Indicator").texture);
+            Assert.True(Get<Turret>("turret_1").isWaveDone);
+        }
     }
 
     [Fact]
@@ -149,6 +153,12 @@ public class GameTests
         Assert.Equal(2, PlayerPrefs.GetInt("WAVE LEVEL"));
         Assert.Equal("Wave 2", Text("WaveNum"));
         Near(start, GameObject.Find("Start").transform.position);
+
+        // Near wave 80 the sizes still stop at the largest, mass 10.
+        Settings.waveLevel = 79;
+        turret.StartWave();
+        Engine.Run(2f);
+        Assert.All(GameObject.FindGameObjectsWithTag("Asteroid"), o => Assert.InRange(o.rigidbody.mass, 4f, 10f));
     }
 
     [Fact]
@@ -162,9 +172,12 @@ public class GameTests
         Assert.Same(Get<NewSkill>("NewSkill").texture[1], Get<Renderer>("NewSkill").material.mainTexture);
     }
 
-    [Fact]
-    public void TurretKillPaysAStoneAndSavesIt()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void TurretKillPaysAStoneAndSavesIt(bool triggerLaser)
     {
+        ((GameObject)Resources.Load("Prefab/Laser")).GetComponent<SphereCollider>().isTrigger = triggerLaser;
         OpenGame();
         Asteroid asteroid = Target(new Vector3(-0.5f, 1f, 10f), 12f);
         Get<Turret>("turret_1").StartWave();
@@ -212,6 +225,17 @@ public class GameTests
         Engine.Run(3f);
         Assert.Equal("26", Text("ItemTimer"));
         Assert.Equal("0", Text("SkillTimer"));
+    }
+
+    [Fact]
+    public void ResetStopsTheRunningItem()
+    {
+        OpenGame();
+        Get<Turret>("turret_1").StartWave();
+        Engine.Run(33f);
+        Get<ItemManager>("ItemManager").Reset();
+        Engine.Run(0.5f);
+        Assert.InRange(TurretDamage(4f), 95f, 105f);
     }
 
     // Damage to a near and a far asteroid in line ahead of the turret, from a wave's first 2 s.
@@ -360,8 +384,6 @@ public class GameTests
         Settings.Load();
         Assert.Equal(new[] { 6, 4, 30 }, new[] { Settings.waveLevel, Settings.turretLevel, Settings.tachyStone });
         Settings.ResetData();
-        Unload();
-        Settings.Load();
         Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { Settings.waveLevel, Settings.turretLevel, Settings.fighterLevel, Settings.tachyStone });
     }
 
@@ -484,13 +506,15 @@ public class GameTests
         Engine.Run(0.05f);
         Assert.True(asteroid == null);
 
-        rock = Spawn("Prefab/Asteroid1", new Vector3(-30f, 0f, -38f));
+        rock = Spawn("Prefab/Asteroid1", new Vector3(-30f, 0f, -25f));
         asteroid = rock.GetComponent<Asteroid>();
         rock.rigidbody.velocity = new Vector3(0f, 0f, -10f);
         asteroid.Slow();
-        Engine.Run(2.9f);
-        Assert.Equal(-38f, rock.transform.position.z, 3);
-        Engine.Run(0.5f);
+        Engine.Run(1f);
+        asteroid.Slow();
+        Engine.Run(1.9f);
+        Assert.Equal(-25f, rock.transform.position.z, 3);
+        Engine.Run(1.7f);
         Assert.True(asteroid == null);
 
         GameObject runner = Spawn("Prefab/Asteroid1", new Vector3(-0.1f, 0f, 30f));

@@ -164,6 +164,12 @@ namespace UnityEngine
                 if (c.owner == this && c.name == methodName) c.done = true;
         }
 
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in Engine.coroutines)
+                if (c.owner == this) c.done = true;
+        }
+
         public static void print(object message) { Console.WriteLine(message); }
     }
 
