@@ -88,12 +88,12 @@ public class ExpandMenu_Ammo : MonoBehaviour {
     IEnumerator ShowCostVal()
     {
         yield return new WaitForSeconds(1f);
-        cost.GetComponent<UpgradeButton>().SetValues(Settings.GetTurrentUpgradeCost());
+        cost.GetComponent<UpgradeButton>().SetValues(Settings.GetTurretUpgradeCost());
     }
 
     public void DoUpdateContents()
     {
         stat.GetComponent<StatScript>().SetValues("Turret Level " + Settings.turretLevel.ToString(), (int)Settings.GetTurretDamage(), (int)Settings.GetTurretSpeed());
-        cost.GetComponent<UpgradeButton>().SetValues(Settings.GetTurrentUpgradeCost());
+        cost.GetComponent<UpgradeButton>().SetValues(Settings.GetTurretUpgradeCost());
     }
 }

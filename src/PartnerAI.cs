@@ -66,8 +66,8 @@ public class PartnerAI : MonoBehaviour {
 			if(fireDelay <= 0)
 			{
 				rigidbody.constraints = RigidbodyConstraints.FreezeAll;
-	            GameObject bulletClone1 = Resources.Load("Prefab/Laser") as GameObject;
-	            GameObject bulletObject1 = Instantiate(bulletClone1, LeftRefBullet.position, Quaternion.identity) as GameObject;
+	            GameObject bulletPrefab1 = Resources.Load("Prefab/Laser") as GameObject;
+	            GameObject bulletObject1 = Instantiate(bulletPrefab1, LeftRefBullet.position, Quaternion.identity) as GameObject;
 				bulletObject1.transform.GetComponent<Bullet>().power = atk_power;
 				bulletObject1.transform.GetComponent<Bullet>().piercingMode = false;
 				bulletObject1.transform.GetComponent<Bullet>().spreadMode = false;
@@ -79,8 +79,8 @@ public class PartnerAI : MonoBehaviour {
 	            bulletObject1.GetComponent<Bullet>().Play();
 	            Destroy(bulletObject1.gameObject, 1.5F);
 				
-				GameObject bulletClone = Resources.Load("Prefab/Laser") as GameObject;
-	            GameObject bulletObject = Instantiate(bulletClone, RightRefBullet.position, Quaternion.identity) as GameObject;
+				GameObject bulletPrefab = Resources.Load("Prefab/Laser") as GameObject;
+	            GameObject bulletObject = Instantiate(bulletPrefab, RightRefBullet.position, Quaternion.identity) as GameObject;
 				bulletObject.transform.GetComponent<Bullet>().power = atk_power;
 				bulletObject.transform.GetComponent<Bullet>().piercingMode = false;
 				bulletObject.transform.GetComponent<Bullet>().spreadMode = false;

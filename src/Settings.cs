@@ -23,7 +23,7 @@ public class Settings : MonoBehaviour {
 	/// Turret upgrade costs 50 at level 1, 100 at level 2 and 200 at level 3, so levels 1 and 2
 	/// differ by 50.
 	/// </summary>
-	public static int GetTurrentUpgradeCost()
+	public static int GetTurretUpgradeCost()
 	{
 		if(turretLevel == 1)
 			return 50;
@@ -67,7 +67,7 @@ public class Settings : MonoBehaviour {
 		PlayerPrefs.SetInt("TACHY STONE", tachyStone);
 	}
 	
-	public static void SaveWaevLevel()
+	public static void SaveWaveLevel()
 	{
 		PlayerPrefs.SetInt("WAVE LEVEL", waveLevel);
 	}

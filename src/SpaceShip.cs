@@ -84,8 +84,8 @@ public class SpaceShip : MonoBehaviour {
 			
 			
 			particle = Resources.Load("Prefab/Detonator-Insanity") as GameObject;
-			GameObject destroyPrefab = Instantiate(particle, other.transform.position, Quaternion.identity) as GameObject;
-			Destroy(destroyPrefab, 3.5f);
+			GameObject destroyEffect = Instantiate(particle, other.transform.position, Quaternion.identity) as GameObject;
+			Destroy(destroyEffect, 3.5f);
 			
 			print(other.transform.rigidbody.velocity.x);
 			

@@ -105,11 +105,11 @@ public class SpawnAsteroid : MonoBehaviour {
 		// Range(0, 999) excludes 999; the modulo keeps the index in 0..6.
 		int rnd = Random.Range(0, 999) % ast_num;
 	
-		GameObject astClone = Resources.Load(asteroids[rnd]) as GameObject;
-        GameObject astObject = Instantiate(astClone) as GameObject;
+		GameObject astPrefab = Resources.Load(asteroids[rnd]) as GameObject;
+        GameObject astObject = Instantiate(astPrefab) as GameObject;
 		
-		GameObject dangerClone = Resources.Load("Prefab/WarnDanger") as GameObject;
-        GameObject dangerObject = Instantiate(dangerClone) as GameObject;
+		GameObject dangerPrefab = Resources.Load("Prefab/WarnDanger") as GameObject;
+        GameObject dangerObject = Instantiate(dangerPrefab) as GameObject;
 		
 		dangerObject.transform.GetComponent<FollowFighter>().target = astObject.transform;
 		
@@ -131,8 +131,8 @@ public class SpawnAsteroid : MonoBehaviour {
 	{
 		int rnd = Random.Range(0, 999) % ast_num;
 		
-		GameObject astClone = Resources.Load(asteroids[rnd]) as GameObject;
-        GameObject astObject = Instantiate(astClone) as GameObject;
+		GameObject astPrefab = Resources.Load(asteroids[rnd]) as GameObject;
+        GameObject astObject = Instantiate(astPrefab) as GameObject;
 		
 		float mass = 0f;
 		

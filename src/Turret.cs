@@ -68,7 +68,7 @@ public class Turret : MonoBehaviour {
 		isWaveDone = true;
 
 		Settings.waveLevel++;
-		Settings.SaveWaevLevel();
+		Settings.SaveWaveLevel();
 		PlayerPrefs.Save();
 
 		itemManager.GetComponent<ItemManager>().Reset();

@@ -359,7 +359,7 @@ public class GameTests
     [Fact]
     public void SettingsRulesByLevel()
     {
-        Assert.Equal(new[] { 50, 100, 200 }, new[] { 1, 2, 3 }.Select(l => { Settings.turretLevel = l; return Settings.GetTurrentUpgradeCost(); }));
+        Assert.Equal(new[] { 50, 100, 200 }, new[] { 1, 2, 3 }.Select(l => { Settings.turretLevel = l; return Settings.GetTurretUpgradeCost(); }));
         Assert.Equal(new[] { 5f, 7.5f, 10f }, new[] { 1, 2, 3 }.Select(l => { Settings.turretLevel = l; return Settings.GetTurretDamage(); }));
         Assert.Equal(70f, Settings.GetTurretSpeed());
         Settings.fighterLevel = 2;
@@ -375,7 +375,7 @@ public class GameTests
         Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { Settings.waveLevel, Settings.turretLevel, Settings.fighterLevel, Settings.tachyStone });
         Settings.waveLevel = 6;
         Settings.tachyStone = 30;
-        Settings.SaveWaevLevel();
+        Settings.SaveWaveLevel();
         Settings.SaveMoney();
         PlayerPrefs.SetInt("TURRET LEVEL", 4);
         Settings.Load();
