@@ -15,7 +15,7 @@ public class Button : MonoBehaviour {
     IEnumerator PlayEffect()
     {
         yield return new WaitForSeconds(0.4f);
-        Transform effect = Instantiate(effectToPlay, effectPos, Quaternion.Euler(effectAngle, 0, 0)) as Transform;
+        Instantiate(effectToPlay, effectPos, Quaternion.Euler(effectAngle, 0, 0));
 
     }
 }

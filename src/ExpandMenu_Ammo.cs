@@ -51,14 +51,12 @@ public class ExpandMenu_Ammo : MonoBehaviour {
         // button moves over 0.6s to 1.1s and its text fills at 1s.
         menuState = 0;
 
-        float y_val = 0.55244f;
         iTween.MoveTo(stat,
-            iTween.Hash("y", y_val, "easetype", "easeInOutSine", "time", 0.5f));
+            iTween.Hash("y", 0.55244f, "easetype", "easeInOutSine", "time", 0.5f));
         StartCoroutine("ShowStatVal");
 
-        float y_val2 = -2.1108f;
         iTween.MoveTo(cost,
-            iTween.Hash("y", y_val2, "easetype", "easeInOutSine", "time", 0.5f, "delay", 0.6f));
+            iTween.Hash("y", -2.1108f, "easetype", "easeInOutSine", "time", 0.5f, "delay", 0.6f));
         StartCoroutine("ShowCostVal");
     }
 
@@ -68,15 +66,13 @@ public class ExpandMenu_Ammo : MonoBehaviour {
         StopAllCoroutines();
         menuState = 2;
 
-        float y_val = -6.150446f;
         iTween.MoveTo(stat,
-            iTween.Hash("y", y_val, "easetype", "easeInOutSine", "time", 0.5f));
+            iTween.Hash("y", -6.150446f, "easetype", "easeInOutSine", "time", 0.5f));
         // Text clears at once, while the panel is still sliding away.
         stat.GetComponent<StatScript>().ClearTxt();
 
-        float y_val2 = -4.879937f;
         iTween.MoveTo(cost,
-            iTween.Hash("y", y_val2, "easetype", "easeInOutSine", "time", 0.5f, "delay", 0.6f));
+            iTween.Hash("y", -4.879937f, "easetype", "easeInOutSine", "time", 0.5f, "delay", 0.6f));
         cost.GetComponent<UpgradeButton>().ClearTxt();
     }
 

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class SkillTouch : MonoBehaviour {
 	
-	public SkillTouch()
-	{
-	}
-	
 	// Use this for initialization
 	void Start () {
 	}
